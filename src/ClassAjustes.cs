@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 
 
 
@@ -93,10 +94,12 @@ namespace BralaRa._3
                         if (!string.IsNullOrEmpty(sDados[i]) && sDados[i] != "//")
                         {
                             string[] sLinhas;
-                            // Each line is split on ';'. Fields 1 through 5 are read, so a line
-                            // with fewer than six pieces throws IndexOutOfRangeException, which
-                            // the catch below reports.
-                            sLinhas = sDados[i].Split(';');
+                            // Each line is split on ',' and ';', and each piece keeps the text
+                            // after its ':' label, if it has one. This reads the line that
+                            // SalvarArquivoAjuste writes as well as ';'-separated values. Fields 1
+                            // through 5 are read, so a line with fewer than six pieces throws
+                            // IndexOutOfRangeException, which the catch below reports.
+                            sLinhas = sDados[i].Split(',', ';').Select(p => p.Substring(p.IndexOf(':') + 1).Trim()).ToArray();
                             // An empty piece leaves the matching property unchanged. A non-numeric
                             // piece makes int.Parse throw.
                             if (!string.IsNullOrEmpty(sLinhas[1]))

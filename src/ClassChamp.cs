@@ -55,7 +55,7 @@ namespace BralaRa._3
             }
             catch (Exception ex)
             {
-                System.Windows.MessageBox.Show("Método: " + System.Reflection.MethodBase.GetCurrentMethod() + "\nErro : " + ex.StackTrace + "\nMTexto de Erro : " + ex.Message);
+                System.Windows.Forms.MessageBox.Show("Método: " + System.Reflection.MethodBase.GetCurrentMethod() + "\nErro : " + ex.StackTrace + "\nMTexto de Erro : " + ex.Message);
                 return null;
             }
         }
@@ -89,7 +89,7 @@ namespace BralaRa._3
             }
             catch (Exception ex)
             {
-                System.Windows.MessageBox.Show("Método: " + System.Reflection.MethodBase.GetCurrentMethod() + "\nErro : " + ex.StackTrace + "\nMTexto de Erro : " + ex.Message);
+                System.Windows.Forms.MessageBox.Show("Método: " + System.Reflection.MethodBase.GetCurrentMethod() + "\nErro : " + ex.StackTrace + "\nMTexto de Erro : " + ex.Message);
                 return null;
             }
         }
@@ -160,7 +160,7 @@ namespace BralaRa._3
             }
             catch (Exception ex)
             {
-                System.Windows.MessageBox.Show("Método: " + System.Reflection.MethodBase.GetCurrentMethod() + "\nErro : " + ex.StackTrace + "\nMTexto de Erro : " + ex.Message);
+                System.Windows.Forms.MessageBox.Show("Método: " + System.Reflection.MethodBase.GetCurrentMethod() + "\nErro : " + ex.StackTrace + "\nMTexto de Erro : " + ex.Message);
                 return null;
             }
         }

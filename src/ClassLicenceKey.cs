@@ -192,7 +192,7 @@ namespace BralaRa._3
                     var data = new System.Collections.Specialized.NameValueCollection();
                     data["dados"] = EncODS;
 
-                    string url = "https://licencas.example/cloud/apilicencas/recebejson.php";
+                    string url = Environment.GetEnvironmentVariable("BRALARA_URL_LICENCAS") ?? "https://licencas.example/cloud/apilicencas/recebejson.php";
                     byte[] response = client.UploadValues(url, data);
                     string respostaBase64 = System.Text.Encoding.ASCII.GetString(response);
 

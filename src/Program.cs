@@ -1,0 +1,37 @@
+using System;
+using System.IO;
+
+namespace BralaRa._3
+{
+    static class Program
+    {
+        /// <summary>
+        /// Sets the program's folders and the licence file's passphrase, then checks the licence.
+        /// Without one, it activates with the key given as the first argument: online, or offline
+        /// through a request file when the server can't be reached.
+        /// </summary>
+        [STAThread]
+        static void Main(string[] args)
+        {
+            ClassArquivosGlobals.programDataFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "BELTENOR_Wall_Browser3");
+            ClassArquivosGlobals.FolderLicenca = Path.Combine(ClassArquivosGlobals.programDataFolder, "Licenca");
+            ClassAjustes.userDataFolder = ClassArquivosGlobals.programDataFolder;
+            Directory.CreateDirectory(ClassArquivosGlobals.FolderLicenca);
+            ClassGlobals.ChaveLic = ClassUtils.SoftNome();
+
+            if (new ClassLicenceKey().ConfereLicenca() != null)
+            {
+                ClassAjustes.PegaAjustes();
+                return;
+            }
+            if (args.Length == 0)
+            {
+                ClassUtils.MsgErro(ClassUtils.SoftNome(), "Licença não encontrada!", "Informe a chave da licença como primeiro argumento.", "");
+                return;
+            }
+            ClassLicenceKey licenca = new ClassLicenceKey();
+            if (licenca.AtivaLic(args[0], ClassUtils.SoftNome()) == null)
+                licenca.AtivaLicOffLine(args[0], ClassUtils.SoftNome());
+        }
+    }
+}
