@@ -69,8 +69,8 @@ namespace BralaRa._3
                     string comando = linha.ElementAtOrDefault(1);
                     try
                     {
-                        Transicao = int.Parse(transicao);
-                        Comando = comando;
+                        Transicao = int.Parse(transicao.TrimEnd('|'));
+                        Comando = comando?.TrimEnd('|');
                     }
                     catch
                     {
@@ -136,7 +136,7 @@ namespace BralaRa._3
 
         public bool JaExiste(string nomeCarrosel)
         {
-            if (File.Exists((userDataFolder + @"\BELTENOR_Wall_Browser3\CarrRqeq\" + nomeCarrosel + ".txt")))
+            if (File.Exists((userDataFolder + @"\BELTENOR_Wall_Browser3\CarrRestrito\" + nomeCarrosel + ".txt")))
             {
                 return true;
             }

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Windows.Forms;
 
 namespace BralaRa._3
 {
@@ -21,7 +22,11 @@ namespace BralaRa._3
 
             if (new ClassLicenceKey().ConfereLicenca() != null)
             {
-                ClassAjustes.PegaAjustes();
+                // ConfereLicenca refuses with Application.Exit(), which ends this loop before it
+                // is idle, so a refused licence loads nothing.
+                Application.Idle += CarregaAjustes;
+                Application.Run();
+                Application.Idle -= CarregaAjustes;
                 return;
             }
             if (args.Length == 0)
@@ -32,6 +37,13 @@ namespace BralaRa._3
             ClassLicenceKey licenca = new ClassLicenceKey();
             if (licenca.AtivaLic(args[0], ClassUtils.SoftNome()) == null)
                 licenca.AtivaLicOffLine(args[0], ClassUtils.SoftNome());
+        }
+
+        private static void CarregaAjustes(object sender, EventArgs e)
+        {
+            Application.Idle -= CarregaAjustes;
+            ClassAjustes.PegaAjustes();
+            Application.ExitThread();
         }
     }
 }
