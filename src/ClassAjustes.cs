@@ -41,7 +41,7 @@ namespace BralaRa._3
                 // Truncates or creates the file first, so the StreamWriter below starts from an
                 // empty file.
                 File.WriteAllText(sPath, string.Empty);
-                StreamWriter sw = new StreamWriter(sPath);
+                using StreamWriter sw = new StreamWriter(sPath);
 
                 // Everything is written on one line, with fields separated by commas and a single
                 // ";" at the end. For example, with offsets 3, -2, 0, 10 and TopMost false, the

@@ -33,7 +33,7 @@ namespace BralaRa._3
                     if (!Directory.Exists(arquivoDefault))
                         Directory.CreateDirectory(arquivoDefault);
 
-                    StreamWriter Arquivo = new StreamWriter(arquivoDefault + Identificador + ".txt");
+                    using StreamWriter Arquivo = new StreamWriter(arquivoDefault + Identificador + ".txt");
 
                     Arquivo.WriteLine(Transicao.ToString() + @"|");
                     Arquivo.WriteLine(Comando + @"|");
@@ -77,7 +77,7 @@ namespace BralaRa._3
                         MessageBox.Show("Erro ao carregar itens do carroussel");
                     }
 
-                    var sites = linha.Where(x => !string.IsNullOrEmpty(x) || x.Contains(';')).ToArray();
+                    var sites = linha.Skip(2).Where(x => !string.IsNullOrEmpty(x) || x.Contains(';')).ToArray();
 
                     for (int i = 0; i < sites.Length; i++)
                     {

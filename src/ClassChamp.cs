@@ -45,7 +45,7 @@ namespace BralaRa._3
                         using (CryptoStream csEncrypt = new CryptoStream(msEncrypt, encryptor, CryptoStreamMode.Write))
                         using (StreamWriter swEncrypt = new StreamWriter(csEncrypt))
                         {
-                            swEncrypt.WriteLine(plainText);
+                            swEncrypt.Write(plainText);
                         }
 
                         // Retorna o IV + dados criptografados em Base64

@@ -24,7 +24,7 @@ namespace BralaRa._3.Tests
             Assert.True(lido.JaExiste("Lobby"));
             List<string> linhas = null;
             Assert.Equal("", Dialogos.Fecha(() => linhas = lido.PegaCarrosel("Lobby")));
-            Assert.Equal(new[] { "1000|", "F5|", "https://a.example/|", "https://b.example/|" }, linhas);
+            Assert.Equal(new[] { "https://a.example/|", "https://b.example/|" }, linhas);
             Assert.Equal(1000, lido.Transicao);
             Assert.Equal("F5", lido.Comando);
 

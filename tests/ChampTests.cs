@@ -8,11 +8,11 @@ namespace BralaRa._3.Tests
         public void AesComFraseVoltaAoTextoENaoAbreComOutraFrase()
         {
             string cifrado = new ClassChamp("frase").encriptaAES("{\"Chave\":\"X\"}");
-            Assert.Equal("{\"Chave\":\"X\"}", new ClassChamp("frase").decriptaAES(cifrado).TrimEnd());
+            Assert.Equal("{\"Chave\":\"X\"}", new ClassChamp("frase").decriptaAES(cifrado));
 
             // "texto" under "frase", fixed so that the wrong passphrase always fails its padding.
-            const string texto = "Y9ZDdgxMgm6kyyiuOTTXDDk2pVd1X6W9PJoLwTxXztQ=";
-            Assert.Equal("texto", new ClassChamp("frase").decriptaAES(texto).TrimEnd());
+            const string texto = "Pw1ADnmPhKyWGWa+Zzx8UbKBwv8nUYuAnamjtZdUf6c=";
+            Assert.Equal("texto", new ClassChamp("frase").decriptaAES(texto));
             string aberto = "";
             Assert.Contains("decriptaAES", Dialogos.Fecha(() => aberto = new ClassChamp("outra").decriptaAES(texto)));
             Assert.Null(aberto);
