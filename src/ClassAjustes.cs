@@ -47,7 +47,7 @@ namespace BralaRa._3
                 // ";" at the end. For example, with offsets 3, -2, 0, 10 and TopMost false, the
                 // line is "Codificação: UTF8,Sombra Horiz. : 3,Sombra vert. : -2,Scroll. H :
                 // 0,Scroll. V : 10,Top most : False;".
-                string[] aString =
+                string[] aCampos =
                 {
                     "Codificação: UTF8,",
                     "Sombra Horiz. : " + AjusteSombraH + ",",
@@ -56,9 +56,9 @@ namespace BralaRa._3
                     "Scroll. V : " + AjusteScrollV + ",",
                     "Top most : " + TopMost
                 };
-                string sString = string.Concat(aString);
+                string sLinha = string.Concat(aCampos);
 
-                sw.WriteLine(sString + ";");
+                sw.WriteLine(sLinha + ";");
                 sw.Flush();
                 sw.Close();
 
@@ -81,9 +81,8 @@ namespace BralaRa._3
         {
             try
             {
-                string sFolder = Path.Combine(new string[] { userDataFolder });
                 string sNome = "Ajustes.txt";
-                string sPath = Path.Combine(sFolder, sNome);
+                string sPath = Path.Combine(userDataFolder, sNome);
                 if (File.Exists(sPath))
                 {
                     string[] sDados = File.ReadAllLines(sPath);
@@ -93,29 +92,28 @@ namespace BralaRa._3
                         // Skips blank lines and lines that are exactly "//".
                         if (!string.IsNullOrEmpty(sDados[i]) && sDados[i] != "//")
                         {
-                            string[] sLinhas;
                             // Each line is split on ',' and ';', and each piece keeps the text
                             // after its ':' label, if it has one. This reads the line that
                             // SalvarArquivoAjuste writes as well as ';'-separated values. Fields 1
                             // through 5 are read, so a line with fewer than six pieces throws
                             // IndexOutOfRangeException, which the catch below reports.
-                            sLinhas = sDados[i].Split(',', ';').Select(p => p.Substring(p.IndexOf(':') + 1).Trim()).ToArray();
+                            string[] sCampos = sDados[i].Split(',', ';').Select(p => p.Substring(p.IndexOf(':') + 1).Trim()).ToArray();
                             // An empty piece leaves the matching property unchanged. A non-numeric
                             // piece makes int.Parse throw.
-                            if (!string.IsNullOrEmpty(sLinhas[1]))
-                                AjusteSombraH = int.Parse(sLinhas[1]);
+                            if (!string.IsNullOrEmpty(sCampos[1]))
+                                AjusteSombraH = int.Parse(sCampos[1]);
 
-                            if (!string.IsNullOrEmpty(sLinhas[2]))
-                                AjusteSombraV = int.Parse(sLinhas[2]);
+                            if (!string.IsNullOrEmpty(sCampos[2]))
+                                AjusteSombraV = int.Parse(sCampos[2]);
 
-                            if (!string.IsNullOrEmpty(sLinhas[3]))
-                                AjusteScrollH = int.Parse(sLinhas[3]);
+                            if (!string.IsNullOrEmpty(sCampos[3]))
+                                AjusteScrollH = int.Parse(sCampos[3]);
 
-                            if (!string.IsNullOrEmpty(sLinhas[4]))
-                                AjusteScrollV = int.Parse(sLinhas[4]);
+                            if (!string.IsNullOrEmpty(sCampos[4]))
+                                AjusteScrollV = int.Parse(sCampos[4]);
 
-                            if (!string.IsNullOrEmpty(sLinhas[5]))
-                                TopMost = bool.Parse(sLinhas[5]);
+                            if (!string.IsNullOrEmpty(sCampos[5]))
+                                TopMost = bool.Parse(sCampos[5]);
 
                         }
                     }
