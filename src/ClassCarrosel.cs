@@ -63,10 +63,10 @@ namespace BralaRa._3
 
                 if (File.Exists(arquivoCarrosel))
                 {
-                    string[] linha = File.ReadAllLines(arquivoCarrosel);
+                    string[] linhas = File.ReadAllLines(arquivoCarrosel);
 
-                    string transicao = linha.First();
-                    string comando = linha.ElementAtOrDefault(1);
+                    string transicao = linhas.First();
+                    string comando = linhas.ElementAtOrDefault(1);
                     try
                     {
                         Transicao = int.Parse(transicao.TrimEnd('|'));
@@ -77,14 +77,13 @@ namespace BralaRa._3
                         MessageBox.Show("Erro ao carregar itens do carroussel");
                     }
 
-                    var sites = linha.Skip(2).Where(x => !string.IsNullOrEmpty(x) || x.Contains(';')).ToArray();
+                    var sites = linhas.Skip(2).Where(x => !string.IsNullOrEmpty(x) || x.Contains(';')).ToArray();
 
                     for (int i = 0; i < sites.Length; i++)
                     {
                         try
                         {
-                            string linhas = sites[i];
-                            carrosselDevolver.Add(linhas);
+                            carrosselDevolver.Add(sites[i]);
                         }
                         catch
                         {
@@ -136,7 +135,7 @@ namespace BralaRa._3
 
         public bool JaExiste(string nomeCarrosel)
         {
-            if (File.Exists((userDataFolder + @"\BELTENOR_Wall_Browser3\CarrRestrito\" + nomeCarrosel + ".txt")))
+            if (File.Exists(userDataFolder + @"\BELTENOR_Wall_Browser3\CarrRestrito\" + nomeCarrosel + ".txt"))
             {
                 return true;
             }
