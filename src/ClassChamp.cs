@@ -10,11 +10,11 @@ namespace BralaRa._3
         private readonly byte[] Key;
         private readonly byte[] IV;
 
-        public ClassChamp(string str)
+        public ClassChamp(string passphrase)
         {
             using (SHA256 sha256 = SHA256.Create())
             {
-                Key = sha256.ComputeHash(Encoding.UTF8.GetBytes(str));
+                Key = sha256.ComputeHash(Encoding.UTF8.GetBytes(passphrase));
             }
 
 
@@ -109,7 +109,7 @@ namespace BralaRa._3
                 throw new ArgumentException("A chave deve ter 32 bytes de comprimento.");
             }
 
-            byte[] iv = Encoding.UTF8.GetBytes(text);
+            byte[] textBytes = Encoding.UTF8.GetBytes(text);
 
             using (Aes aes = Aes.Create())
             {
@@ -119,10 +119,9 @@ namespace BralaRa._3
 
                 using (ICryptoTransform encryptor = aes.CreateEncryptor())
                 {
-                    byte[] encrypted = encryptor.TransformFinalBlock(iv, 0, iv.Length);
+                    byte[] encrypted = encryptor.TransformFinalBlock(textBytes, 0, textBytes.Length);
 
-                    string base64Encoded = Convert.ToBase64String(encrypted);
-                    return base64Encoded;
+                    return Convert.ToBase64String(encrypted);
                 }
             }
         }
